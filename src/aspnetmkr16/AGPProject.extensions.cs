@@ -194,4 +194,9 @@ namespace DORLERO
 		public AGPExtension Seq(int Index)
 		{ return AGPVars.PROJ.ExtensionSeq(Index); }
 	}
+
+	[Serializable()]
+	public class AGPExtProj
+	{
+	}
 }

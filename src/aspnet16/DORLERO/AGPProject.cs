@@ -2455,7 +2455,7 @@ namespace DORLERO {
 					TestCID.ToLowerInvariant() == CID.ToLowerInvariant() &&
 					TestL1 == L1 &&
 					TestL2 == L2) {
-					m_curMdSeq = CS.Seq; return CS;
+					m_curScriptSeq = CS.Seq; return CS;
 				}
 			}
 			return null;

@@ -290,4 +290,16 @@ namespace DORLERO {
 	[System.Serializable]
 	public class AGPLinkDatabase : AGPDatabase_base {
 	}
+
+	[System.Serializable]
+	public class AGPDatabase : AGPDatabase_base {
+	}
+
+	[System.Serializable]
+	public class AGPLinkTable {
+	}
+
+	[System.Serializable]
+	public class AGPDatabases {
+	}
 }
