@@ -46,12 +46,8 @@ namespace DORLERO {
         internal void Load(XmlNode Node) {
             foreach (FieldInfo Field in typeof(AGPControl).GetFields())
                 Field.SetValue(this, common.GetNodeAtt(Node, Field.Name.Substring(4).ToLowerInvariant()));
-            foreach (XmlNode SessNode in Node.SelectNodes("session")) {
-                AGSession Sess = new AGSession();
-                Sess.SessID = common.GetNodeAtt(SessNode, "id");
-                Sess.SessExt = common.GetNodeAtt(SessNode, "ext");
-                m_Sessions.Add(Sess);
-            }
+            foreach (XmlNode SessNode in Node.SelectNodes("session"))
+                AddSession(new AGSession(), common.GetNodeAtt(SessNode, "id"), common.GetNodeAtt(SessNode, "ext"));
         }
     }
 

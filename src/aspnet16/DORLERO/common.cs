@@ -50,11 +50,15 @@ namespace DORLERO {
             return Node == null ? string.Empty : Node.InnerText;
         }
 
-        // AGPSettings.xml beside the library
+        // AGPSettings.xml beside the library, read once
+        private static XmlDocument m_SettingsFile;
         internal static XmlDocument SettingsFile() {
-            XmlDocument Doc = new XmlDocument();
-            Doc.Load(Path.Combine(Path.GetDirectoryName(typeof(common).Assembly.Location), "AGPSettings.xml"));
-            return Doc;
+            if (m_SettingsFile == null) {
+                XmlDocument Doc = new XmlDocument();
+                Doc.Load(Path.Combine(Path.GetDirectoryName(typeof(common).Assembly.Location), "AGPSettings.xml"));
+                m_SettingsFile = Doc;
+            }
+            return m_SettingsFile;
         }
     }
 }
