@@ -103,5 +103,9 @@ public class ProjectTests {
         Assert.Equal("pw", common.Decrypt((string)encrypted["DB"]["DBPwd"], "key"));
         Assert.Equal("admin", common.Decrypt((string)encrypted["SecPasswd"], "key"));
         Assert.Null(encrypted["DB"]["DBUID_Encrypted"]);
+        Assert.NotEqual((string)encrypted["DB"]["DBPwd"], (string)json()["DB"]["DBPwd"]);
+
+        proj.DB.DBUID = "";
+        Assert.Equal("pw", common.Decrypt((string)json()["DB"]["DBPwd"], "key"));
     }
 }

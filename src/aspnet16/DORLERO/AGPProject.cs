@@ -2201,7 +2201,7 @@ namespace DORLERO {
                 ProjErr = "";
                 Link.DBID = Name;
                 Link.DBSeq = LinkDBs.Count + 1;
-                m_curDBSeq = DB.DBSeq;
+                m_curDBSeq = Link.DBSeq;
                 LinkDBs.Add(Link);
             }
         }

@@ -25,22 +25,28 @@ namespace DORLERO {
 
         public static object cData(object Value, string TypeName) { return ConvertData(Value, TypeName); }
 
+        // Base64 of a random IV followed by the AES-CBC ciphertext
         public static string Encrypt(string Text, string Key) {
-            using (Aes Cipher = CreateAes(Key))
-                return Convert.ToBase64String(Cipher.EncryptCbc(Encoding.UTF8.GetBytes(Text), Cipher.IV));
+            using (Aes Cipher = CreateAes(Key)) {
+                byte[] IV = RandomNumberGenerator.GetBytes(16);
+                byte[] Data = Cipher.EncryptCbc(Encoding.UTF8.GetBytes(Text), IV);
+                byte[] Result = new byte[IV.Length + Data.Length];
+                IV.CopyTo(Result, 0);
+                Data.CopyTo(Result, IV.Length);
+                return Convert.ToBase64String(Result);
+            }
         }
 
         public static string Decrypt(string Text, string Key) {
+            byte[] Data = Convert.FromBase64String(Text);
             using (Aes Cipher = CreateAes(Key))
-                return Encoding.UTF8.GetString(Cipher.DecryptCbc(Convert.FromBase64String(Text), Cipher.IV));
+                return Encoding.UTF8.GetString(Cipher.DecryptCbc(Data.AsSpan(16), Data.AsSpan(0, 16)));
         }
 
-        // AES key and IV derived from the key text
+        // AES key derived from the key text
         private static Aes CreateAes(string Key) {
-            byte[] KeyBytes = Encoding.UTF8.GetBytes(Key);
             Aes Cipher = Aes.Create();
-            Cipher.Key = SHA256.HashData(KeyBytes);
-            Cipher.IV = MD5.HashData(KeyBytes);
+            Cipher.Key = SHA256.HashData(Encoding.UTF8.GetBytes(Key));
             return Cipher;
         }
 

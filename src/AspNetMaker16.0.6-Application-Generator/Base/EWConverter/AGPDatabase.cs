@@ -184,7 +184,7 @@ namespace DORLERO {
 				var PROJ = AGPVars.PROJ;
 				var encrypted = PROJ?.Properties?.Find(p => p.Id == "EncryptAdminDbUsernamePassword");
 				var encryptionKey = PROJ?.Properties?.Find(p => p.Id == "EncryptionKey");
-				if (encrypted != null && encryptionKey != null && !string.IsNullOrEmpty(_DBUID)) {
+				if (encrypted != null && encryptionKey != null && !string.IsNullOrEmpty(_DBPwd)) {
 					var isEncrypted = (bool)common.cData(encrypted.Value, "Boolean");
 					var key = (string)common.cData(encryptionKey.Value, "String");
 					if (isEncrypted && !string.IsNullOrEmpty(key)) {
