@@ -157,8 +157,8 @@ namespace DORLERO {
 				var encrypted = PROJ?.Properties?.Find(p => p.Id == "EncryptAdminDbUsernamePassword");
 				var encryptionKey = PROJ?.Properties?.Find(p => p.Id == "EncryptionKey");
 				if (encrypted != null && encryptionKey != null && !string.IsNullOrEmpty(_DBUID)) {
-					var isEncrypted = (bool)common.cData(encrypted.Value, "Boolean");
-					var key = (string)common.cData(encryptionKey.Value, "String");
+					var isEncrypted = (bool)common.ConvertData(encrypted.Value, "Boolean");
+					var key = (string)common.ConvertData(encryptionKey.Value, "String");
 					if (isEncrypted && !string.IsNullOrEmpty(key)) {
 						var newval = common.Encrypt(_DBUID, key);
 						if (_DBUID == common.Decrypt(newval, key))
@@ -185,8 +185,8 @@ namespace DORLERO {
 				var encrypted = PROJ?.Properties?.Find(p => p.Id == "EncryptAdminDbUsernamePassword");
 				var encryptionKey = PROJ?.Properties?.Find(p => p.Id == "EncryptionKey");
 				if (encrypted != null && encryptionKey != null && !string.IsNullOrEmpty(_DBPwd)) {
-					var isEncrypted = (bool)common.cData(encrypted.Value, "Boolean");
-					var key = (string)common.cData(encryptionKey.Value, "String");
+					var isEncrypted = (bool)common.ConvertData(encrypted.Value, "Boolean");
+					var key = (string)common.ConvertData(encryptionKey.Value, "String");
 					if (isEncrypted && !string.IsNullOrEmpty(key)) {
 						var newval = common.Encrypt(_DBPwd, key);
 						if (_DBPwd == common.Decrypt(newval, key))

@@ -470,8 +470,8 @@ namespace DORLERO {
                 var encrypt = Properties.Find(p => p.Id == "EncryptAdminDbUsernamePassword");
                 var secret = Properties.Find(p => p.Id == "EncryptionKey");
                 if (encrypt != null && secret != null && !string.IsNullOrEmpty(_SecLoginID)) {
-                    var lEncrypt = (bool)common.cData(encrypt.Value, "Boolean");
-                    var lSecret = (string)common.cData(secret.Value, "String");
+                    var lEncrypt = (bool)common.ConvertData(encrypt.Value, "Boolean");
+                    var lSecret = (string)common.ConvertData(secret.Value, "String");
                     if (lEncrypt && !string.IsNullOrEmpty(lSecret)) {
 						var lSetting = common.Encrypt(_SecLoginID, lSecret);
 						if (_SecLoginID == common.Decrypt(lSetting, lSecret))  // test if it is truly encrypted
@@ -496,8 +496,8 @@ namespace DORLERO {
                 var encrypt = Properties.Find(p => p.Id == "EncryptAdminDbUsernamePassword");
                 var secret = Properties.Find(p => p.Id == "EncryptionKey");
                 if (encrypt != null && secret != null && !string.IsNullOrEmpty(_SecPasswd)) {
-                    var lEncrypt = (bool)common.cData(encrypt.Value, "Boolean");
-                    var lSecret = (string)common.cData(secret.Value, "String");
+                    var lEncrypt = (bool)common.ConvertData(encrypt.Value, "Boolean");
+                    var lSecret = (string)common.ConvertData(secret.Value, "String");
                     if (lEncrypt && !string.IsNullOrEmpty(lSecret)) {
 						var lSetting = common.Encrypt(_SecPasswd, lSecret);
 						if (_SecPasswd == common.Decrypt(lSetting, lSecret))  // test if it is truly encrypted

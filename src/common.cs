@@ -23,8 +23,6 @@ namespace DORLERO {
             return Convert.ChangeType(Value, T, CultureInfo.InvariantCulture);
         }
 
-        public static object cData(object Value, string TypeName) { return ConvertData(Value, TypeName); }
-
         // Base64 of a random IV followed by the AES-CBC ciphertext
         public static string Encrypt(string Text, string Key) {
             using (Aes Cipher = CreateAes(Key)) {
