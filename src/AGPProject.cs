@@ -2117,8 +2117,7 @@ namespace DORLERO {
         [ComVisible(false)]
         public XmlCDataSection Properties_Serialized {
             get { 
-                XmlDocument lxDoc = new XmlDocument();
-                return lxDoc.CreateCDataSection(Newtonsoft.Json.JsonConvert.SerializeObject(Properties));
+                return new XmlDocument().CreateCDataSection(Newtonsoft.Json.JsonConvert.SerializeObject(Properties));
             }
             set { Properties = Newtonsoft.Json.JsonConvert.DeserializeObject<List<AGProperty>>(value.Value); }
         }
@@ -2170,26 +2169,26 @@ namespace DORLERO {
         public AGPDatabases LINKDBS = new AGPDatabases();
         [JsonIgnore]
         [XmlIgnore]
-        public string curLinkDBName { get { AGPLinkDatabase DB = LinkDBs.Find(p => p.DBSeq == m_curDBSeq); return (DB != null ? DB.DBID : string.Empty); } }
+        public string curLinkDBName { get { AGPLinkDatabase DB = LinkDBs.Find(p => p.DBSeq == m_curLinkDBSeq); return (DB != null ? DB.DBID : string.Empty); } }
         [JsonIgnore]
         [XmlIgnore]
-        public string curLinkDBSeq { get { return m_curDBSeq.ToString(); } }
+        public string curLinkDBSeq { get { return m_curLinkDBSeq.ToString(); } }
         [JsonIgnore]
         [XmlIgnore]
         public string ProjErrDb = string.Empty;
-        private int m_curDBSeq = 0;
+        private int m_curLinkDBSeq = 0;
         [JsonIgnore]
         [XmlIgnore]
         public int LinkDBCount { get { return LinkDBs.Count; } }
         public bool LinkDBExist(string Index) { return LinkDBs.Exists(Db => Db.DBID == Index); }
         public AGPLinkDatabase LinkDBItem(string Index) {
             AGPLinkDatabase Link = LinkDBs.Find(Db => Db.DBID == Index);
-            if (Link != null) { m_curDBSeq = Link.DBSeq; return Link; }
+            if (Link != null) { m_curLinkDBSeq = Link.DBSeq; return Link; }
             return null;
         }
         public AGPLinkDatabase LinkDBSeq(int Index) {
             foreach (AGPLinkDatabase Link in LinkDBs) {
-                if (Link.DBSeq == Index) { m_curDBSeq = Link.DBSeq; return Link; }
+                if (Link.DBSeq == Index) { m_curLinkDBSeq = Link.DBSeq; return Link; }
             }
             return null;
         }
@@ -2201,15 +2200,15 @@ namespace DORLERO {
                 ProjErr = "";
                 Link.DBID = Name;
                 Link.DBSeq = LinkDBs.Count + 1;
-                m_curDBSeq = Link.DBSeq;
+                m_curLinkDBSeq = Link.DBSeq;
                 LinkDBs.Add(Link);
             }
         }
         public void DeleteLinkDb(string Index) {
             AGPLinkDatabase Link = LinkDBs.Find(Db => Db.DBID == Index);
             if (Link != null) {
-                int DBDSeq = Link.DBSeq;
-                foreach (AGPLinkDatabase item in LinkDBs) { if (item.DBSeq >= DBDSeq) item.DBSeq--; }
+                int LinkSeq = Link.DBSeq;
+                foreach (AGPLinkDatabase item in LinkDBs) { if (item.DBSeq >= LinkSeq) item.DBSeq--; }
                 LinkDBs.Remove(Link);
             }
         }
@@ -2270,7 +2269,6 @@ namespace DORLERO {
 			if (ExtensionExist(Name)) {
 				AGPExtension ExtNow = ExtensionItem(Name);
 				m_CurrentExtName = ExtNow.Name; m_CurrentExtSeq = ExtNow.Seq;
-				ExtNow = null;
 				return true;
 			} else {
 				AGPExtension NewExt = new AGPExtension();
@@ -2341,14 +2339,14 @@ namespace DORLERO {
 		public bool AddMasterDetail(string MasterTable, string DetailTable) {
 			if (string.IsNullOrEmpty(MasterTable) || string.IsNullOrEmpty(DetailTable)) return false;
 			if (MasterDetailExist(MasterTable, DetailTable)) {
-				AGPMasterDetail MD1 = MasterDetailItem(MasterTable, DetailTable);
-				m_curMdSeq = MD1.Seq; MD1 = null;
+				AGPMasterDetail MD = MasterDetailItem(MasterTable, DetailTable);
+				m_curMdSeq = MD.Seq;
 				return true;
 			} else {
-				AGPMasterDetail MD2 = new AGPMasterDetail();
-				MD2.MasterTable = MasterTable; MD2.DetailTable = DetailTable; MD2.Seq = (MasterDetailCount + 1);
-				m_curMdSeq = MD2.Seq;
-				MasterDetails.Add(MD2);
+				AGPMasterDetail NewMD = new AGPMasterDetail();
+				NewMD.MasterTable = MasterTable; NewMD.DetailTable = DetailTable; NewMD.Seq = (MasterDetailCount + 1);
+				m_curMdSeq = NewMD.Seq;
+				MasterDetails.Add(NewMD);
 				CheckMasterDetailSequence();
 				return true;
 			}
@@ -2357,10 +2355,10 @@ namespace DORLERO {
 		public bool DeleteMasterDetail(string MasterTable, string DetailTable) {
 			if (string.IsNullOrEmpty(MasterTable) || string.IsNullOrEmpty(DetailTable)) return false;
 			if (MasterDetailExist(MasterTable, DetailTable)) {
-				AGPMasterDetail MD1 = MasterDetailItem(MasterTable, DetailTable);
-				int MDSeq = MD1.Seq;
-				foreach (AGPMasterDetail item in MasterDetails) { if (item.Seq >= MDSeq) MD1.Seq--; }
-				MasterDetails.Remove(MD1);
+				AGPMasterDetail MD = MasterDetailItem(MasterTable, DetailTable);
+				int MDSeq = MD.Seq;
+				foreach (AGPMasterDetail item in MasterDetails) { if (item.Seq >= MDSeq) MD.Seq--; }
+				MasterDetails.Remove(MD);
 				CheckMasterDetailSequence();
 				if (m_curMdSeq > MasterDetailCount) m_curMdSeq = MasterDetailCount; // Prevent gone overflow  
 				return true;
@@ -2590,9 +2588,9 @@ namespace DORLERO {
 			if (Menu == null) return false;
             if (MenuCustomUrl != Menu.MenuCustomUrl) return false;
 			if (!Menu.MenuCustomUrl) {
-				AGPMenu Menu1 = GetMenuItemByTableName(MenuSource, MenuUrl);
-				if (Menu1 != null) {
-					if (Menu1.MenuId != MenuId) return false;
+				AGPMenu TableMenu = GetMenuItemByTableName(MenuSource, MenuUrl);
+				if (TableMenu != null) {
+					if (TableMenu.MenuId != MenuId) return false;
 				}
 			}
 			Menu.MenuText = MenuText;
@@ -2685,10 +2683,10 @@ namespace DORLERO {
         internal AGPControl ControlItem(object Index) {
             if (Index is String) {
                 int Idx = Controls.FindIndex(c => c.CtrlID == (String)Index);
-                if (Idx >= 0) { m_CurrentControlIndex = Idx + 1; AGPControl Ctrl = Controls.ElementAt(Idx); return Ctrl; }
+                if (Idx >= 0) { m_CurrentControlIndex = Idx + 1; return Controls.ElementAt(Idx); }
             } else if (Index is Int16 || Index is Int32) {
                 int Idx = Convert.ToInt32(Index);
-                if (Idx >= 1 && Idx <= ControlCount) { m_CurrentControlIndex = Idx; AGPControl Ctrl = Controls.ElementAt(Idx - 1); return Ctrl; }
+                if (Idx >= 1 && Idx <= ControlCount) { m_CurrentControlIndex = Idx; return Controls.ElementAt(Idx - 1); }
             }
             return null;
         }
@@ -2806,8 +2804,7 @@ namespace DORLERO {
             Product = AGPVars.ProductName;
             Version = AGPVars.ProductFullVersion;
             Settings.Load(ref Properties);
-            var Phrase = common.LoadRegDefault("Keyword");
-            Keyword.Load(Phrase);
+            Keyword.Load(common.LoadRegDefault("Keyword"));
         }
     }
 }
