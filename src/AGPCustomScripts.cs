@@ -1,7 +1,5 @@
 using System;
 using System.Reflection;
-using System.Runtime.CompilerServices;
-using System.Net.NetworkInformation;
 using Newtonsoft.Json;
 using System.Xml.Serialization;
 

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using System.Reflection;
-using System.Runtime.CompilerServices;
-using System.Net.NetworkInformation;
 using Newtonsoft.Json;
 using System.Xml.Serialization;
 using System.Runtime.InteropServices;
@@ -163,10 +161,6 @@ namespace DORLERO
     	
     	[XmlElement("ExtProject")] 
 		public AGPExtProj PROJ = new AGPExtProj();
-
-		~AGPExtension()
-		{
-		}
 	}
 
 	[System.Reflection.DefaultMember("Item")]
